@@ -129,6 +129,6 @@ namespace UnityEngine
 
     namespace Rendering
     {
-        public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+        public enum ShadowCastingMode { Off, On }
     }
 }
