@@ -11,7 +11,8 @@ namespace MonoMod.RuntimeDetour.HookGen
     public static class HookEndpointManager
     {
         private static readonly Harmony harmony = new Harmony("MonoMod.RuntimeDetour.HookGen");
-        private static readonly Dictionary<MethodBase, Delegate> hooks = new Dictionary<MethodBase, Delegate>();
+        // Each hooked method's hook, and the orig that is handed to it.
+        private static readonly Dictionary<MethodBase, (Delegate hook, object orig)> hooks = new Dictionary<MethodBase, (Delegate hook, object orig)>();
 
         // Set by orig just before it calls the method, so that the prefix lets the method's own body
         // run that once.
@@ -20,14 +21,16 @@ namespace MonoMod.RuntimeDetour.HookGen
 
         public static void Add(MethodBase method, Delegate hook)
         {
-            hooks[method] = hook;
+            object orig = typeof(HookEndpointManager).GetMethod(nameof(Orig), BindingFlags.NonPublic | BindingFlags.Static)
+                .MakeGenericMethod(method.DeclaringType).Invoke(null, new object[] { method });
+            hooks[method] = (hook, orig);
             harmony.Patch(method, new HarmonyMethod(typeof(HookEndpointManager).GetMethod(nameof(Prefix), BindingFlags.NonPublic | BindingFlags.Static)));
         }
 
         // The hook is found by equality, so a new delegate of the same method removes it.
         public static void Remove(MethodBase method, Delegate hook)
         {
-            if (hooks.TryGetValue(method, out Delegate added) && added.Equals(hook))
+            if (hooks.TryGetValue(method, out var added) && added.hook.Equals(hook))
             {
                 hooks.Remove(method);
                 harmony.Unpatch(method, HarmonyPatchType.Prefix, harmony.Id);
@@ -43,9 +46,7 @@ namespace MonoMod.RuntimeDetour.HookGen
                 passThrough = null;
                 return true;
             }
-            Delegate hook = hooks[__originalMethod];
-            object orig = typeof(HookEndpointManager).GetMethod(nameof(Orig), BindingFlags.NonPublic | BindingFlags.Static)
-                .MakeGenericMethod(__originalMethod.DeclaringType).Invoke(null, new object[] { __originalMethod });
+            var (hook, orig) = hooks[__originalMethod];
             hook.Method.Invoke(hook.Target, BindingFlags.DoNotWrapExceptions, null, new object[] { orig, __instance }, null);
             return false;
         }
